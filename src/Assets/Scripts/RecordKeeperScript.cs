@@ -1,0 +1,34 @@
+using UnityEngine;
+
+
+public class RecordKeeperScript : MonoBehaviour
+{
+    [SerializeField] private GameLogicScript gameLogic;
+
+    public float record;
+
+    private static RecordKeeperScript instance;
+
+    void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+        else
+        {
+            Destroy(gameObject);
+        }
+
+        DontDestroyOnLoad(gameObject);
+    }
+    void Update()
+    {
+        gameLogic = GameObject.Find("GameLogic").GetComponent<GameLogicScript>();
+
+        if(record < gameLogic.Score && gameLogic.playerDead == true)
+        {
+            record = gameLogic.Score;
+        }
+    }
+}
