@@ -222,7 +222,11 @@ namespace UnityEngine
         // Awake, once, for every script that is active and has not had it; held back while a scene is laid out.
         internal static void Awaken()
         {
-            foreach (var script in Active<MonoBehaviour>().Where(s => !loading && !s.awoken))
+            if (loading)
+            {
+                return;
+            }
+            foreach (var script in Active<MonoBehaviour>().Where(s => !s.awoken))
             {
                 script.awoken = true;
                 Send(script, "Awake");
@@ -261,7 +265,11 @@ namespace UnityEngine
                 body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
                 body.transform.position += (Vector3)body.velocity * Time.deltaTime;
                 var own = body.GetComponent<Collider2D>();
-                foreach (var other in boxes.Where(b => own != null && !own.isTrigger && !b.isTrigger && b.gameObject != body.gameObject))
+                if (own == null || own.isTrigger)
+                {
+                    continue;
+                }
+                foreach (var other in boxes.Where(b => !b.isTrigger && b.gameObject != body.gameObject))
                 {
                     Vector3 gap = own.transform.position - other.transform.position;
                     Vector2 depth = own.Overlap(other);

@@ -75,8 +75,8 @@ public static class Scenes
         new GameObject("RecordKeeper").AddComponent<RecordKeeperScript>();
 
         var coinCollectorScript = Set(coinCollector.AddComponent<CoinCollectorScript>(), "coinCollected", coinCollector.AddComponent<AudioSource>());
-        Set(floorDetection.AddComponent<FloorDetectionScript>(), "Player", player, "playerScript", playerScript);
-        Set(playerScript, "floorScript", floorDetection.GetComponent<FloorDetectionScript>(), "rb", body, "logicScript", logicScript,
+        var floorScript = Set(floorDetection.AddComponent<FloorDetectionScript>(), "Player", player, "playerScript", playerScript);
+        Set(playerScript, "floorScript", floorScript, "rb", body, "logicScript", logicScript,
             "playerJump", player.AddComponent<AudioSource>(), "pauseButtonScript", pauseScript, "animator", player.AddComponent<Animator>());
         Set(logicScript, "myText", points.AddComponent<Text>(), "Player", player, "bestScore", score, "groundSpawner", spawner,
             "script", playerScript, "coinCollector", coinCollectorScript, "coinMoveScript", moves[3], "Ground1MoveScript", moves[0],
