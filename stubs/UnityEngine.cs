@@ -159,7 +159,6 @@ namespace UnityEngine
     {
         public static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<GameObject> destroyed = new List<GameObject>();
-        static readonly HashSet<string> errors = new HashSet<string>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static bool loading;
 
@@ -242,11 +241,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                var error = $"{e.GetType().Name} in {script.GetType().Name}.{name}: {e.Message}";
-                if (errors.Add(error))
-                {
-                    Console.Error.WriteLine(error);
-                }
+                Console.Error.WriteLine($"{e.GetType().Name} in {script.GetType().Name}.{name}: {e.Message}");
             }
         }
 

@@ -74,6 +74,8 @@ public class JobTests
     [Fact]
     public void EachSceneGetsItsThemeFromTheKeptMusicPlayer()
     {
+        var errors = new System.IO.StringWriter();
+        System.Console.SetError(errors);
         Run("1");
         var musicPlayer = Find("MusicPlayer");
         Assert.True(Themes()[0].isPlaying);
@@ -82,6 +84,7 @@ public class JobTests
         Assert.Equal(new[] { false, true }, Themes().Select(t => t.isPlaying));
         Run("click GameLogic Exit", "1");
         Assert.Equal(new[] { true, false }, Themes().Select(t => t.isPlaying));
+        Assert.Empty(errors.ToString());
     }
 
     [Fact]

@@ -30,7 +30,7 @@ public static class Scenes
         square.SetActive(false);
         var options = Options();
         options.AddComponent<OptionsScript>();
-        Set(new GameObject("MainMenu").AddComponent<MainMenu>(), "MainMenuCanvas", canvas, "Options", options, "Controls", controls, "Square", square);
+        Set(new GameObject("MainMenu").AddComponent<MainMenuScript>(), "MainMenuCanvas", canvas, "Options", options, "Controls", controls, "Square", square);
         Set(new GameObject("MusicPlayer").AddComponent<MusicPlayerScript>(), "BGM", bgm);
     }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public class MainMenu : MonoBehaviour
+public class MainMenuScript : MonoBehaviour
 {
     [SerializeField] private GameObject MainMenuCanvas;
     [SerializeField] private GameObject Options;

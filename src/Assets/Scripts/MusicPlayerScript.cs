@@ -43,6 +43,11 @@ public class MusicPlayerScript : MonoBehaviour
         script.Themes[0].volume = musicVolume;
         script.Themes[1].volume = musicVolume;
 
+        if (GameObject.Find("GameLogic") == null)
+        {
+            return;
+        }
+
         logicScript = GameObject.Find("GameLogic").GetComponent<GameLogicScript>();
         playerScript = GameObject.Find("Player").GetComponent<PlayerScript>();
         coinCollectorScript = GameObject.Find("CoinCollector").GetComponent<CoinCollectorScript>();

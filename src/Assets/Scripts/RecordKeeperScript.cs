@@ -24,6 +24,11 @@ public class RecordKeeperScript : MonoBehaviour
     }
     void Update()
     {
+        if (GameObject.Find("GameLogic") == null)
+        {
+            return;
+        }
+
         gameLogic = GameObject.Find("GameLogic").GetComponent<GameLogicScript>();
 
         if(record < gameLogic.Score && gameLogic.playerDead == true)
