@@ -43,12 +43,14 @@ public class MusicPlayerScript : MonoBehaviour
         script.Themes[0].volume = musicVolume;
         script.Themes[1].volume = musicVolume;
 
-        if (GameObject.Find("GameLogic") == null)
+        GameObject logic = GameObject.Find("GameLogic");
+
+        if (logic == null)
         {
             return;
         }
 
-        logicScript = GameObject.Find("GameLogic").GetComponent<GameLogicScript>();
+        logicScript = logic.GetComponent<GameLogicScript>();
         playerScript = GameObject.Find("Player").GetComponent<PlayerScript>();
         coinCollectorScript = GameObject.Find("CoinCollector").GetComponent<CoinCollectorScript>();
 

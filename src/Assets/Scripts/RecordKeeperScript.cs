@@ -24,12 +24,14 @@ public class RecordKeeperScript : MonoBehaviour
     }
     void Update()
     {
-        if (GameObject.Find("GameLogic") == null)
+        GameObject logic = GameObject.Find("GameLogic");
+
+        if (logic == null)
         {
             return;
         }
 
-        gameLogic = GameObject.Find("GameLogic").GetComponent<GameLogicScript>();
+        gameLogic = logic.GetComponent<GameLogicScript>();
 
         if(record < gameLogic.Score && gameLogic.playerDead == true)
         {
