@@ -31,7 +31,7 @@ public class GameLogicScript : MonoBehaviour
     public float Score;
 
 
-    private float speedA;
+    private float speedIncrease;
 
     // Update is called once per frame
     void Update()
@@ -69,22 +69,22 @@ public class GameLogicScript : MonoBehaviour
 
         if (playerDead == false && Score >= 50)
         {
-            if (Timer == 0 && speedA < .75f)
+            if (Timer == 0 && speedIncrease < .75f)
             {
-                speedA += .01f;
-                coinMoveScript.moveSpeed = 6 * (1 + speedA);
-                Ground1MoveScript.moveSpeed = 6 * (1 + speedA);
-                Ground2MoveScript.moveSpeed = 6 * (1 + speedA);
-                Ground3MoveScript.moveSpeed = 6 * (1 + speedA);
-                ParticleSystem.moveSpeed = 6 * (1 + speedA);
+                speedIncrease += .01f;
+                coinMoveScript.moveSpeed = 6 * (1 + speedIncrease);
+                Ground1MoveScript.moveSpeed = 6 * (1 + speedIncrease);
+                Ground2MoveScript.moveSpeed = 6 * (1 + speedIncrease);
+                Ground3MoveScript.moveSpeed = 6 * (1 + speedIncrease);
+                ParticleSystem.moveSpeed = 6 * (1 + speedIncrease);
             }
             else
             {
-                coinMoveScript.moveSpeed = 6 * (1 + speedA);
-                Ground1MoveScript.moveSpeed = 6 * (1 + speedA);
-                Ground2MoveScript.moveSpeed = 6 * (1 + speedA);
-                Ground3MoveScript.moveSpeed = 6 * (1 + speedA);
-                ParticleSystem.moveSpeed = 6 * (1 + speedA);
+                coinMoveScript.moveSpeed = 6 * (1 + speedIncrease);
+                Ground1MoveScript.moveSpeed = 6 * (1 + speedIncrease);
+                Ground2MoveScript.moveSpeed = 6 * (1 + speedIncrease);
+                Ground3MoveScript.moveSpeed = 6 * (1 + speedIncrease);
+                ParticleSystem.moveSpeed = 6 * (1 + speedIncrease);
             }
             
         }
