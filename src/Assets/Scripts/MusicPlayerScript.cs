@@ -76,19 +76,15 @@ public class MusicPlayerScript : MonoBehaviour
     public void UpdateMusicVolume(float volume)
     {
         musicVolume = volume;
-        
-        float numbers = 100 * volume;
 
-        MusicInt = (int)numbers;
+        MusicInt = (int)(100 * volume);
     }
 
     public void UpdateSFXVolume(float volume)
     {
         sfxVolume = volume;
 
-        float numbers = 100 * volume;
-
-        SFXInt = (int)numbers;
+        SFXInt = (int)(100 * volume);
     }
 
 }
