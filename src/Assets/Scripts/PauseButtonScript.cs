@@ -20,7 +20,7 @@ public class PauseButtonScript : MonoBehaviour
             if (playerRb.velocity.y > 0)
             {
                 playerRb.velocity = new Vector2(playerRb.velocity.x, playerRb.velocity.y * .5f);
-            };
+            }
         }
     }
 

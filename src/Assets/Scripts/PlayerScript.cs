@@ -61,7 +61,7 @@ public class PlayerScript : MonoBehaviour
             if (rb.velocity.y > 0 && logicScript.playerDead == false && pauseButtonScript.isPaused == false)
             {
                 rb.velocity = new Vector2(rb.velocity.x, rb.velocity.y * .5f);
-            };
+            }
             
         }
 
