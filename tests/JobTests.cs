@@ -74,16 +74,24 @@ public class JobTests
     [Fact]
     public void EachSceneGetsItsThemeFromTheKeptMusicPlayer()
     {
+        var stderr = System.Console.Error;
         var errors = new System.IO.StringWriter();
         System.Console.SetError(errors);
-        Run("1");
-        var musicPlayer = Find("MusicPlayer");
-        Assert.True(Themes()[0].isPlaying);
-        Play();
-        Assert.Same(musicPlayer, Find("MusicPlayer"));
-        Assert.Equal(new[] { false, true }, Themes().Select(t => t.isPlaying));
-        Run("click GameLogic Exit", "1");
-        Assert.Equal(new[] { true, false }, Themes().Select(t => t.isPlaying));
+        try
+        {
+            Run("1");
+            var musicPlayer = Find("MusicPlayer");
+            Assert.True(Themes()[0].isPlaying);
+            Play();
+            Assert.Same(musicPlayer, Find("MusicPlayer"));
+            Assert.Equal(new[] { false, true }, Themes().Select(t => t.isPlaying));
+            Run("click GameLogic Exit", "1");
+            Assert.Equal(new[] { true, false }, Themes().Select(t => t.isPlaying));
+        }
+        finally
+        {
+            System.Console.SetError(stderr);
+        }
         Assert.Empty(errors.ToString());
     }
 
